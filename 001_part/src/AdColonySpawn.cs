@@ -22,7 +22,7 @@ public class AdColonySpawn : MonoBehaviour {
 		// Only the zone-3 id is set up here, and every AdColony check and show below uses that
 		// same zone.
 		AdColony.Configure("1.0",ANDROID_APP_ID,ANDROID_ZONE3_ID);
-		AdColony.OnVideoFinished += OnAdColonyFinished;
+		AdColony.OnVideoFinished = OnAdColonyFinished;
 		// Unity Ads is set up only where the platform supports it; elsewhere Advertisement.IsReady
 		// stays false and PlayAds relies on AdColony alone.
 		if(Advertisement.isSupported){

@@ -35,9 +35,9 @@ public class CharacterControl : MonoBehaviour {
 	void FixedUpdate () {
 		grounded = Physics2D.OverlapCircle(groundCheck.position, groundRadius, whatIsGround);
 		anim.SetBool("ground", grounded);
-		if(grounded)
+		if(grounded && anim.GetInteger("Speed") == 0)
 		{
-			// Touching the ground restores the first jump.
+			// Touching the ground restores the first jump, but not while a jump is still leaving it.
 			doubleJump = false;
 			singleJump = true;
 		}

@@ -77,7 +77,7 @@ public class Enemy1AI : MonoBehaviour {
         yield return new WaitForSeconds(delayTime);
     }
 
-    private void OnTriggerEnter2d(Collider2D other)
+    private void OnTriggerEnter2D(Collider2D other)
     {
         if(other.tag == "Player")
         {
