@@ -81,12 +81,12 @@ namespace UnityEngine
 			{
 				return Overlaps(circle.center, circle.radius);
 			}
-			Vector2 a = halfExtents;
-			Vector2 b = other.halfExtents;
 			if (this is CircleCollider2D)
 			{
 				return other.Overlaps(this);
 			}
+			Vector2 a = halfExtents;
+			Vector2 b = other.halfExtents;
 			return Math.Abs(center.x - other.center.x) < a.x + b.x && Math.Abs(center.y - other.center.y) < a.y + b.y;
 		}
 
