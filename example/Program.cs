@@ -14,7 +14,7 @@ namespace Example
 	public static class Program
 	{
 		static Dictionary<GameObject, string[]> screen = new Dictionary<GameObject, string[]>();
-		static int level = -1;
+		static GameObject canvas;
 
 		public static void Main(string[] args)
 		{
@@ -118,14 +118,14 @@ namespace Example
 		/// </summary>
 		public static void Print()
 		{
-			if (Application.loadedLevel != level)
+			GameObject shownCanvas = Host.SceneObjects.FirstOrDefault(o => o.name == "Canvas" && o.transform.parent == null);
+			if (shownCanvas != canvas)
 			{
-				level = Application.loadedLevel;
+				canvas = shownCanvas;
 				screen.Clear();
-				Console.WriteLine("Scene " + level);
+				Console.WriteLine("Scene " + Application.loadedLevel);
 			}
-			Dictionary<GameObject, string[]> now = Host.SceneObjects.Where(o => o.name == "Canvas" && o.transform.parent == null)
-				.SelectMany(c => Tree(c.transform)).ToDictionary(o => o, State);
+			Dictionary<GameObject, string[]> now = Tree(canvas.transform).ToDictionary(o => o, State);
 			foreach (KeyValuePair<GameObject, string[]> old in screen.Where(s => s.Value[0] != null && (!now.ContainsKey(s.Key) || now[s.Key][0] == null)))
 			{
 				Console.WriteLine("- " + Path(old.Key));
