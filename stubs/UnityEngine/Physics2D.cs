@@ -222,10 +222,11 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider2D> colliders = Colliders();
-			List<Collider2D> ground = colliders.Where(c => !c.isTrigger && c.body == null).ToList();
+			Dictionary<Collider2D, Rigidbody2D> bodies = colliders.ToDictionary(c => c, c => c.body);
+			List<Collider2D> ground = colliders.Where(c => !c.isTrigger && bodies[c] == null).ToList();
 			foreach (Rigidbody2D body in Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList())
 			{
-				List<Collider2D> feet = colliders.Where(c => !c.isTrigger && c.body == body).ToList();
+				List<Collider2D> feet = colliders.Where(c => !c.isTrigger && bodies[c] == body).ToList();
 				float before = feet.Count == 0 ? 0 : feet.Min(c => c.center.y - c.halfExtents.y);
 				body.Step();
 				if (feet.Count == 0 || body.velocity.y > 0)
@@ -248,7 +249,6 @@ namespace UnityEngine
 
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
 			List<(Collider2D, Collider2D)> begun = new List<(Collider2D, Collider2D)>();
-			Dictionary<Collider2D, Rigidbody2D> bodies = colliders.ToDictionary(c => c, c => c.body);
 			for (int i = 0; i < colliders.Count; i++)
 			{
 				for (int j = i + 1; j < colliders.Count; j++)
