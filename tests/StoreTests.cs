@@ -63,6 +63,26 @@ public class StoreTests : Play
 	}
 
 	[Fact]
+	public void WithoutAdColonyAVideoGoesThroughUnityAdsAndGrantsTwo()
+	{
+		Environment.SetEnvironmentVariable("ADCOLONY_OFFLINE", "1");
+		try
+		{
+			StartRun();
+			Click("GameManager", "Home");
+			Wait(0.1f);
+			Click("MenuManager", "Store");
+			Click("HUD", "IncreaseMagnet");
+			Assert.Equal(7, PlayerPrefs.GetInt("MagnetsLeft"));
+			Assert.Equal("7", Text("MagnetsLeft"));
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("ADCOLONY_OFFLINE", null);
+		}
+	}
+
+	[Fact]
 	public void ReviveVideoBringsTheHeroBackAfterACountDown()
 	{
 		StartRun();

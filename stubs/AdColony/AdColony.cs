@@ -1,6 +1,6 @@
 // Stand-in for the AdColony SDK: no network is reached. A configured zone has a video while ads can
-// be had (not while the environment variable ADS_OFFLINE is 1); showing it plays nothing and ends
-// the video at once, fully watched.
+// be had (not while the environment variable ADS_OFFLINE or ADCOLONY_OFFLINE is 1); showing it plays
+// nothing and ends the video at once, fully watched.
 using System;
 using System.Collections.Generic;
 
@@ -20,7 +20,8 @@ public static class AdColony
 
 	public static bool IsVideoAvailable(string zoneId)
 	{
-		return zones.Contains(zoneId) && Environment.GetEnvironmentVariable("ADS_OFFLINE") != "1";
+		return zones.Contains(zoneId) && Environment.GetEnvironmentVariable("ADS_OFFLINE") != "1"
+			&& Environment.GetEnvironmentVariable("ADCOLONY_OFFLINE") != "1";
 	}
 
 	public static bool ShowVideoAd(string zoneId)
