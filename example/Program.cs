@@ -15,6 +15,7 @@ namespace Example
 	{
 		static Dictionary<GameObject, string[]> screen = new Dictionary<GameObject, string[]>();
 		static GameObject canvas;
+		static string heroPlace;
 
 		public static void Main(string[] args)
 		{
@@ -36,6 +37,11 @@ namespace Example
 			{
 				Console.WriteLine("Quit");
 			}
+			else
+			{
+				// The engine saves PlayerPrefs when the player closes.
+				PlayerPrefs.Save();
+			}
 		}
 
 		/// <summary>
@@ -48,25 +54,29 @@ namespace Example
 
 		public static void Run(string[] words)
 		{
-			GameObject target = words.Length > 1 && words[0] != "wait" && words[0] != "key" ? Find(words[1]) : null;
+			bool onObject = words[0] == "click" || words[0] == "slide";
+			GameObject target = onObject && words.Length > 1 ? Find(words[1]) : null;
+			string number = words.Length > (onObject ? 2 : 1) ? words[onObject ? 2 : 1] : null;
+			bool isNumber = float.TryParse(number, NumberStyles.Float, CultureInfo.InvariantCulture, out float value);
 			switch (words[0])
 			{
-				case "wait":
-					Host.Run(float.Parse(words[1], CultureInfo.InvariantCulture));
+				case "wait" when isNumber:
+					Host.Run(value);
 					return;
-				case "key":
-					Host.Press(Enum.Parse<KeyCode>(words[1]));
+				case "key" when words.Length > 1 && Enum.TryParse(words[1], out KeyCode key):
+					Host.Press(key);
 					Host.Frame();
 					return;
 				case "click" when target != null && words.Length > 2:
 					target.SendMessage(words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null);
+					Host.Frame();
 					return;
-				case "slide" when target != null && words.Length > 2:
-					target.GetComponent<Slider>().value = float.Parse(words[2], CultureInfo.InvariantCulture);
+				case "slide" when target != null && isNumber && target.GetComponent<Slider>() != null:
+					target.GetComponent<Slider>().value = value;
 					Host.Frame();
 					return;
 			}
-			Console.WriteLine(target == null && words.Length > 1 ? "No shown object " + words[1] : "Unknown command");
+			Console.WriteLine(onObject && words.Length > 1 && target == null ? "No shown object " + words[1] : "Unknown command");
 		}
 
 		static IEnumerable<GameObject> Tree(Transform parent)
@@ -141,6 +151,13 @@ namespace Example
 				}
 			}
 			screen = now;
+			GameObject hero = Find("Hero");
+			string place = hero != null ? string.Format(CultureInfo.InvariantCulture, "Hero at ({0:0.##}, {1:0.##})", hero.transform.position.x, hero.transform.position.y) : null;
+			if (place != null && place != heroPlace)
+			{
+				Console.WriteLine(place);
+			}
+			heroPlace = place;
 		}
 	}
 }

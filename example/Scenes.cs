@@ -249,7 +249,8 @@ namespace Example
 
 			GameObject hero = Make("Hero", null, 0, -2, "Player");
 			hero.layer = Player;
-			Body(hero);
+			// Heavy enough that a jump and a double jump at once (21 up) peak inside the camera's view.
+			Body(hero, 4);
 			BoxCollider2D heroBox = Box<BoxCollider2D>(hero, 1, 2);
 			CircleCollider2D heroCircle = Box<CircleCollider2D>(hero, 0.2f, 0);
 			heroCircle.offset = new Vector2(0, 0.3f);
@@ -332,8 +333,8 @@ namespace Example
 				spawnScripts[i].spawnObj = prefabs[i];
 			}
 
-			BGSpawnScript background = Make("BGTrigger", null, 4, 0).AddComponent<BGSpawnScript>();
-			Box<BoxCollider2D>(background.gameObject, 1, 10, true);
+			BGSpawnScript background = Make("BGTrigger", null, 4, 5).AddComponent<BGSpawnScript>();
+			Box<BoxCollider2D>(background.gameObject, 1, 20, true);
 			background.spawnObj = new[] { Host.MakePrefab(Make("Background")) };
 			background.otherSpawnObj = System.Array.ConvertAll(spawnScripts, s => s.gameObject);
 			GameObject start = Make("StartPlatform", null, 14, -3.5f);

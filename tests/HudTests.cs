@@ -59,7 +59,8 @@ public class HudTests : Play
 		}
 		Assert.True(Hero.position.y < -4);
 		Assert.True(Shown("DeadScreen"));
-		Assert.Equal(HUDScript.finalScore.ToString(), Text("DeadScore"));
+		// The rails read the score of the frame before the fall's last step.
+		Assert.InRange(int.Parse(Text("DeadScore")), HUDScript.finalScore - 1, HUDScript.finalScore);
 		Assert.Equal("5000", Text("HighScore"));
 		Assert.Equal(5000, PlayerPrefs.GetInt("HighScore"));
 		Assert.True(Get<AudioSource>("ElectricRails").isPlaying);

@@ -38,16 +38,16 @@ public class RunTests : Play
 		Click("Score", "ActivateRails");
 		Click("Hero", "Jump");
 		Host.Frame();
-		Assert.Equal(14f - 0.196f, Body.velocity.y, 2);
+		Assert.Equal(14f - 0.785f, Body.velocity.y, 2);
 		Wait(0.3f);
 		float before = Body.velocity.y;
 		Click("Hero", "Jump");
 		Host.Frame();
-		Assert.Equal(before + 7f - 0.196f, Body.velocity.y, 2);
+		Assert.Equal(before + 7f - 0.785f, Body.velocity.y, 2);
 		before = Body.velocity.y;
 		Click("Hero", "Jump");
 		Host.Frame();
-		Assert.Equal(before - 0.196f, Body.velocity.y, 2);
+		Assert.Equal(before - 0.785f, Body.velocity.y, 2);
 
 		for (int i = 0; i < 400 && Body.velocity.y != 0; i++)
 		{
@@ -56,7 +56,7 @@ public class RunTests : Play
 		Wait(0.1f);
 		Click("Hero", "Jump");
 		Host.Frame();
-		Assert.Equal(14f - 0.196f, Body.velocity.y, 2);
+		Assert.Equal(14f - 0.785f, Body.velocity.y, 2);
 	}
 
 	[Fact]
@@ -77,12 +77,17 @@ public class RunTests : Play
 	public void PlatformsEnemiesAndAtomsKeepComing()
 	{
 		Click("Score", "ActivateRails");
+		Click("Hero", "Jump");
+		Click("Hero", "Jump");
 		HashSet<GameObject> seen = new HashSet<GameObject>();
+		float top = Hero.position.y;
 		for (int i = 0; i < 95; i++)
 		{
 			Wait(0.1f);
 			seen.UnionWith(Host.SceneObjects.Where(o => o.transform.parent == null));
+			top = System.Math.Max(top, Hero.position.y + 1);
 		}
+		Assert.True(top < 5);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(100f, Find("BGTrigger").transform.position.x);
 		Assert.True(seen.Count(o => o.name == "TerrainPlatform") >= 3);
