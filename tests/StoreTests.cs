@@ -47,25 +47,15 @@ public class StoreTests : Play
 		Assert.Equal(1f, Health);
 	}
 
-	[Fact]
-	public void VideoGrantsTwoOfAnItemHoweverOftenTheScenesLoad()
+	/// <summary>
+	/// AdColony first; with AdColony out (ADCOLONY_OFFLINE), Unity Ads' callback grants instead.
+	/// </summary>
+	[Theory]
+	[InlineData(null)]
+	[InlineData("1")]
+	public void VideoGrantsTwoOfAnItemHoweverOftenTheScenesLoad(string adColonyOffline)
 	{
-		StartRun();
-		Click("GameManager", "Home");
-		Wait(0.1f);
-		Click("MenuManager", "Store");
-		Click("HUD", "IncreaseMagnet");
-		Assert.Equal(7, PlayerPrefs.GetInt("MagnetsLeft"));
-		Assert.Equal("7", Text("MagnetsLeft"));
-		Click("HUD", "IncreaseAtom");
-		Assert.Equal(2000, PlayerPrefs.GetInt("Atoms"));
-		Assert.Equal("2000", Text("AtomsLeft"));
-	}
-
-	[Fact]
-	public void WithoutAdColonyAVideoGoesThroughUnityAdsAndGrantsTwo()
-	{
-		Environment.SetEnvironmentVariable("ADCOLONY_OFFLINE", "1");
+		Environment.SetEnvironmentVariable("ADCOLONY_OFFLINE", adColonyOffline);
 		try
 		{
 			StartRun();
@@ -75,6 +65,9 @@ public class StoreTests : Play
 			Click("HUD", "IncreaseMagnet");
 			Assert.Equal(7, PlayerPrefs.GetInt("MagnetsLeft"));
 			Assert.Equal("7", Text("MagnetsLeft"));
+			Click("HUD", "IncreaseAtom");
+			Assert.Equal(2000, PlayerPrefs.GetInt("Atoms"));
+			Assert.Equal("2000", Text("AtomsLeft"));
 		}
 		finally
 		{
