@@ -50,6 +50,22 @@ public class HudTests : Play
 	}
 
 	[Fact]
+	public void ADeathAfterAReviveBanksOnlyTheNewAtoms()
+	{
+		Spawn("AtomSpawner", 0, 2, -2.6f);
+		Wait(1);
+		Die();
+		Assert.Equal(5, PlayerPrefs.GetInt("Atoms"));
+		Click("GameManager", "ShowReviveUnityAds");
+		Wait(7);
+		Spawn("AtomSpawner", 0, 2, Hero.position.y);
+		Wait(1);
+		Die();
+		Assert.Equal(": 10", Text("AtomCount"));
+		Assert.Equal(10, PlayerPrefs.GetInt("Atoms"));
+	}
+
+	[Fact]
 	public void FallingIntoTheRailsEndsTheRunAndKeepsAHigherHighScore()
 	{
 		PlayerPrefs.SetInt("HighScore", 5000);

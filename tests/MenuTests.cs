@@ -101,6 +101,12 @@ public class MenuTests : Play
 		Assert.Equal(Color.white, icon.color);
 		Assert.Equal(Color.red, Get<SpriteRenderer>("SoundIcon").color);
 
+		Click("BackButton", "WhenClicked");
+		Wait(2);
+		Click("MenuManager", "WhenClickedOptions");
+		Assert.Equal(0.5f, Get<Slider>("MusicSlider").value);
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("musicvolume"));
+
 		StartRun();
 		Assert.Equal(0.5f, Get<AudioSource>("GameMusic").volume);
 		Assert.Equal(0f, Get<AudioSource>("ShootSound").volume);

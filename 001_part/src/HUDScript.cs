@@ -15,6 +15,7 @@ public class HUDScript : MonoBehaviour
     public ButtonFunction pauseButton;
     private Text score;
     private int atomPowerUps;
+    private int atomsBanked;
     public static int finalScore;
     public Slider healthSlider;
     private SpawnScript spawnScript;
@@ -200,9 +201,10 @@ public class HUDScript : MonoBehaviour
 
     public void SetAtomsCount()
     {
-        // Atoms picked up this run are added to the saved total. Because atomPowerUps is never
-        // reset here, a second call in the same run adds them again.
-        PlayerPrefs.SetInt("Atoms", (PlayerPrefs.GetInt("Atoms") + atomPowerUps));
+        // Atoms picked up this run and not banked yet are added to the saved total, so a later
+        // call in the same run (after a revive or the store) adds only the newer ones.
+        PlayerPrefs.SetInt("Atoms", (PlayerPrefs.GetInt("Atoms") + atomPowerUps - atomsBanked));
+        atomsBanked = atomPowerUps;
         storeAtomsLeft.text = PlayerPrefs.GetInt("Atoms").ToString();
         Debug.Log(PlayerPrefs.GetInt("Atoms"));
     }

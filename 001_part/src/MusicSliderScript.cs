@@ -15,14 +15,6 @@ public class MusicSliderScript : MonoBehaviour {
 
 
     void OnDisable() {
-        // Seeds full volume the first time, because a missing float key would read as 0 and mute
-        // the music.
-        if (PlayerPrefs.GetInt("FirstOpenMusic") == 0)
-        {
-            PlayerPrefs.SetInt("FirstOpenMusic", 1);
-            PlayerPrefs.SetFloat("musicvolume", 1);
-        }
-
         musicSlider.value = currentVolume = PlayerPrefs.GetFloat("musicvolume");
         
         for (int i = 0; i < musics.Length; i++)
@@ -43,6 +35,13 @@ public class MusicSliderScript : MonoBehaviour {
         musicSlider = GetComponent<Slider>();
         musicImage = musicImg.GetComponent<SpriteRenderer>();
         defaultColor = musicImage.color;
+        // Seeds full volume the first time the options open, because a missing float key would
+        // read as 0 and mute the music.
+        if (PlayerPrefs.GetInt("FirstOpenMusic") == 0)
+        {
+            PlayerPrefs.SetInt("FirstOpenMusic", 1);
+            PlayerPrefs.SetFloat("musicvolume", 1);
+        }
         musicSlider.value = currentVolume = PlayerPrefs.GetFloat("musicvolume");
 
         for (int i = 0; i < musics.Length; i++)
