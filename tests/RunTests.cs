@@ -66,11 +66,28 @@ public class RunTests : Play
 		Assert.Equal(36f, Find("BGTrigger").transform.position.x);
 		Assert.Equal(36f, Find("Background").transform.position.x);
 		Get<SpawnScript>("TerrainSpawner").Spawn();
-		Wait(2);
-		Assert.Single(Host.SceneObjects, o => o.name == "TerrainPlatform");
-		Assert.Single(Host.SceneObjects, o => o.name == "Atoms");
-		Assert.Single(Host.SceneObjects, o => o.name == "Charge");
-		Assert.Single(Host.SceneObjects, o => o.name == "Enemy1" || o.name == "Enemy2");
+		HashSet<GameObject> seen = new HashSet<GameObject>();
+		for (int i = 0; i < 20; i++)
+		{
+			Wait(0.1f);
+			seen.UnionWith(Host.SceneObjects);
+		}
+		Assert.Single(seen, o => o.name == "TerrainPlatform");
+		Assert.Single(seen, o => o.name == "Atoms");
+		Assert.Single(seen, o => o.name == "Charge");
+		Assert.Single(seen, o => o.name == "Enemy1" || o.name == "Enemy2");
+	}
+
+	[Fact]
+	public void AnyBackgroundTileCanBeChosen()
+	{
+		BGSpawnScript trigger = Get<BGSpawnScript>("BGTrigger");
+		trigger.spawnObj = new[] { trigger.spawnObj[0], Host.MakePrefab(new GameObject("OtherBackground")) };
+		for (int i = 0; i < 10; i++)
+		{
+			trigger.gameObject.SendMessage("OnTriggerEnter2D", Find("Hero").GetComponent<BoxCollider2D>());
+		}
+		Assert.Contains(Host.SceneObjects, o => o.name == "OtherBackground");
 	}
 
 	[Fact]
@@ -105,13 +122,16 @@ public class RunTests : Play
 		Assert.True(Shown("Hero") && Shown("MagnetCircle"));
 	}
 
-	[Fact]
-	public void SpawnerTimingsChangeAtAScoreOf800()
+	[Theory]
+	[InlineData(800.5f, 0, "SCORE : 800")]
+	[InlineData(790.5f, 50, "SCORE : 840")]
+	public void SpawnerTimingsChangeAtAScoreOf800(float x, int killPoints, string score)
 	{
 		Assert.Equal(2f, Get<SpawnScript>("TerrainSpawner").maxTime);
-		Hero.position = new Vector3(800.5f, -2, 0);
+		Hero.position = new Vector3(x, -2, 0);
+		HUDScript.hud.EnemyKillScore(killPoints);
 		Host.Frame();
-		Assert.Equal("SCORE : 800", Text("Score"));
+		Assert.Equal(score, Text("Score"));
 		Assert.Equal(3f, Get<SpawnScript>("TerrainSpawner").maxTime);
 		Assert.Equal(15f, Get<SpawnScript>("ChargeSpawner").minTime);
 		Assert.Equal(20f, Get<SpawnScript>("ChargeSpawner").maxTime);

@@ -81,7 +81,10 @@ public class AdColonySpawn : MonoBehaviour {
 
 			options.pause = true;
 			options.resultCallback = (result) => {
-				DistributePowerUps(powerUp);
+				// Only a fully watched video grants the reward, as with AdColony.
+				if(result == ShowResult.Finished){
+					DistributePowerUps(powerUp);
+				}
 			};
 			Advertisement.Show(null,options);
 		}
@@ -98,7 +101,9 @@ public class AdColonySpawn : MonoBehaviour {
 			
 			options.pause = true;
 			options.resultCallback = (result) => {
-				CameraFollow.camFollow.afterAd();
+				if(result == ShowResult.Finished){
+					CameraFollow.camFollow.afterAd();
+				}
 			};
 			Advertisement.Show(null,options);
 		}

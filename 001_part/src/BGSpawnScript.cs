@@ -37,7 +37,7 @@ public class BGSpawnScript : MonoBehaviour {
 
 	void SpawnBG()
 	{
-		int obj = Random.Range(0,spawnObj.Length - 1);
+		int obj = Random.Range(0,spawnObj.Length);
 		Instantiate(spawnObj[obj],new Vector3(transform.position.x + increment ,0,1),Quaternion.identity);
 		// The trigger moves forward with the new tile. From x=0 it places a tile at 32 and moves
 		// to 32.

@@ -54,9 +54,9 @@ public class ButtonFunctionsUi : MonoBehaviour
         PlayerPrefs.Save();
         playButtonAnim = playButton.GetComponent<Animator>();
         plugPlayAnim = plugPlay.GetComponent<Animator>();
-        // With no saved value GetFloat returns 0, so on a first run every source starts silent.
-        float musicVolume = PlayerPrefs.GetFloat("musicvolume");
-        float soundVolume = PlayerPrefs.GetFloat("soundvolume");
+        // With no saved value the volumes read as full, as HUDScript seeds them on a first run.
+        float musicVolume = PlayerPrefs.GetFloat("musicvolume", 1);
+        float soundVolume = PlayerPrefs.GetFloat("soundvolume", 1);
         SetPowerUpsCount();
         for (int i = 0; i < music.Length; i++)
         {

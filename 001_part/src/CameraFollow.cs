@@ -20,6 +20,8 @@ public class CameraFollow : MonoBehaviour {
 	Animator deadScreenAnim;
 	Text countDownText;
 	BoxCollider2D collide;
+	int railsRunning;
+	int shieldsRunning;
 	string[] zoneIDs = new string[]{"YOUR_ADCOLONY_ZONE1_ID","YOUR_ADCOLONY_ZONE2_ID"};
 	void Awake()
 	{
@@ -78,8 +80,14 @@ public class CameraFollow : MonoBehaviour {
 
 	public IEnumerator ElectricityAvoid(float timeLimit)
 	{
-		// Scaled time, unlike the countdowns, so pausing makes the rails last longer.
+		// Scaled time, unlike the countdowns, so pausing makes the rails last longer. Overlapping
+		// pickups keep them on until the last one's time is up.
+		railsRunning++;
 		yield return new WaitForSeconds(timeLimit);
+		if(--railsRunning > 0)
+		{
+			yield break;
+		}
 		PowerUpsScript.isElectricRailsOn = false;
 		dieElectricityCollider.enabled = false;
 		electricRailsSliderObj.SetActive(false);
@@ -97,7 +105,12 @@ public class CameraFollow : MonoBehaviour {
 	{
 		shieldSliderImg.SetActive(true);
 		shieldObj.SetActive(true);
+		shieldsRunning++;
 		yield return new WaitForSeconds(timeLimit);
+		if(--shieldsRunning > 0)
+		{
+			yield break;
+		}
 		shieldObj.SetActive(false);
 		shieldSliderImg.SetActive(false);
 	}

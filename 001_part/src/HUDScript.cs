@@ -16,6 +16,7 @@ public class HUDScript : MonoBehaviour
     private Text score;
     private int atomPowerUps;
     private int atomsBanked;
+    private int magnetsRunning;
     public static int finalScore;
     public Slider healthSlider;
     private SpawnScript spawnScript;
@@ -105,8 +106,8 @@ public class HUDScript : MonoBehaviour
             atomCountText.text = ": " + atomPowerUps;
 
 
-            // Spawner timings change only on frames where the score equals 800 exactly.
-            if (finalScore == 800)
+            // Spawner timings change once the score reaches 800, even when a kill bonus steps past it.
+            if (finalScore >= 800)
             {
                 spawnScript.maxTime = 3;
                 chargeSpawnScript.minTime = 15;
@@ -307,14 +308,18 @@ public class HUDScript : MonoBehaviour
         magnetRangeCollider.enabled = true;
         magnetSlider.SetActive(true);
         isMagnetOn = true;
-        // Each activation starts its own timer, so overlapping activations end when the first
-        // timer expires.
+        // Each activation starts its own timer; the magnet goes off when the last one expires.
         StartCoroutine(MagnetDelay());
     }
 
     IEnumerator MagnetDelay()
     {
+        magnetsRunning++;
         yield return new WaitForSeconds(magnetDelayTime);
+        if (--magnetsRunning > 0)
+        {
+            yield break;
+        }
         magnetRangeCollider.enabled = false;
         magnetSlider.SetActive(false);
         isMagnetOn = false;

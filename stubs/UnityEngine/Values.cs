@@ -275,9 +275,9 @@ namespace UnityEngine
 			return Prefs.TryGetValue(key, out object value) && value is int i ? i : 0;
 		}
 
-		public static float GetFloat(string key)
+		public static float GetFloat(string key, float defaultValue = 0f)
 		{
-			return Prefs.TryGetValue(key, out object value) && value is float f ? f : 0f;
+			return Prefs.TryGetValue(key, out object value) && value is float f ? f : defaultValue;
 		}
 
 		public static void SetInt(string key, int value)
