@@ -52,17 +52,18 @@ public class HudTests : Play
 	[Fact]
 	public void ADeathAfterAReviveBanksOnlyTheNewAtoms()
 	{
-		Spawn("AtomSpawner", 0, 2, -2.6f);
+		GameObject atoms = StopSpawner("AtomSpawner")[0];
+		Spawn(atoms, 2, -2.6f);
 		Wait(1);
 		Die();
 		Assert.Equal(5, PlayerPrefs.GetInt("Atoms"));
 		Click("GameManager", "ShowReviveUnityAds");
 		Wait(7);
-		Spawn("AtomSpawner", 0, 2, Hero.position.y);
+		Spawn(atoms, 2, Hero.position.y);
 		Wait(1);
 		Die();
-		Assert.True(PlayerPrefs.GetInt("Atoms") >= 10);
-		Assert.Equal(": " + PlayerPrefs.GetInt("Atoms"), Text("AtomCount"));
+		Assert.Equal(": 10", Text("AtomCount"));
+		Assert.Equal(10, PlayerPrefs.GetInt("Atoms"));
 	}
 
 	[Fact]
@@ -111,7 +112,7 @@ public class HudTests : Play
 	public void HudButtonsUseTheSavedStockForTenSecondsAndDoNothingWithoutIt()
 	{
 		// No pickup comes in this run, so none keeps a power-up on for longer.
-		Get<SpawnScript>("PowerUpSpawner").spawnObj = new[] { Host.MakePrefab(new GameObject("NoPickup")) };
+		StopSpawner("PowerUpSpawner");
 		HUDScript.hud.TakeDamage(0.5f);
 		Click("Score", "ActivateBattery");
 		Assert.Equal(0.7f, Health, 3);

@@ -74,8 +74,24 @@ public abstract class Play
 	/// </summary>
 	protected static GameObject Spawn(string spawner, int index, float ahead, float y)
 	{
-		GameObject prefab = Get<SpawnScript>(spawner).spawnObj[index];
+		return Spawn(Get<SpawnScript>(spawner).spawnObj[index], ahead, y);
+	}
+
+	protected static GameObject Spawn(GameObject prefab, float ahead, float y)
+	{
 		return (GameObject)Object.Instantiate(prefab, new Vector3(Hero.position.x + ahead, y, 0), Quaternion.identity);
+	}
+
+	/// <summary>
+	/// Leaves a spawner only an empty object to copy, so none of its prefabs comes by chance, and
+	/// gives back those prefabs.
+	/// </summary>
+	protected static GameObject[] StopSpawner(string spawner)
+	{
+		SpawnScript spawnScript = Get<SpawnScript>(spawner);
+		GameObject[] prefabs = spawnScript.spawnObj;
+		spawnScript.spawnObj = new[] { Host.MakePrefab(new GameObject("Nothing")) };
+		return prefabs;
 	}
 
 	protected static void Die()
